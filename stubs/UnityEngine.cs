@@ -62,10 +62,9 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
-        internal bool started;
     }
 
-    public class MonoBehaviour : Component { }
+    public class MonoBehaviour : Component { internal bool started; }
 
     public class Transform : Component
     {

@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour
             int ring = Random.Range(2, 7);
             
             // Same radius formula as SnakeMove.Move: lane 2 is at 0.75 units and lane 6 at 2.75.
-            Instantiate(spikePrefab,new Vector2(((float)Mathf.Cos(Mathf.Deg2Rad * angle)) * (((float)ring) * 0.5f - 0.25f), ((float)Mathf.Sin(Mathf.Deg2Rad * angle)) * (((float) ring) * 0.5f - 0.25f)), Quaternion.identity, spikeHolder);
+            Instantiate(spikePrefab,new Vector2(Mathf.Cos(Mathf.Deg2Rad * angle) * (ring * 0.5f - 0.25f), Mathf.Sin(Mathf.Deg2Rad * angle) * (ring * 0.5f - 0.25f)), Quaternion.identity, spikeHolder);
         }
     }
 }

@@ -54,7 +54,7 @@ public class SnakeMove : MonoBehaviour
 
     void Move()
     {
-        transform.position = new Vector2(((float)Mathf.Cos(Mathf.Deg2Rad * angle)) * (((float)ring) * 0.5f - 0.25f), ((float)Mathf.Sin(Mathf.Deg2Rad * angle)) * (((float) ring) * 0.5f - 0.25f));
+        transform.position = new Vector2(Mathf.Cos(Mathf.Deg2Rad * angle) * (ring * 0.5f - 0.25f), Mathf.Sin(Mathf.Deg2Rad * angle) * (ring * 0.5f - 0.25f));
         switch (dir)
         {
             case Direction.Clockwise:
